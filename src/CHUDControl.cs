@@ -330,7 +330,7 @@ public class CHUDControl : CBaseComponent
 	
     public void vBuyConsumableIAPTapped()
     {
-        if (CGameplayScreen.State != CGameplayScreen.EState.Flight) 
+        if (CGameplayScreen.State != CGameplayScreen.EState.PreGame) 
 		{
 			return;
 		}

@@ -244,7 +244,7 @@ public class CLilDic : CBaseComponent
 			CGameplayScreen.Instance.vScore(p_PickupZone.Points, false);
 			if (p_PickupZone.Consumable != EConsumable.Nil)
 			{
-				CGlobals.Profile.vIncrementConsumable(p_PickupZone.Consumable, 1u);
+				CGlobals.Profile.vIncrementConsumable(p_PickupZone.Consumable, 1);
 				// A picked consumable is always added to the profile, but only auto-used when none
 				// is active.
 				if (CGameplayScreen.eConsumableActive == EConsumable.Nil)

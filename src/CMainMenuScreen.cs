@@ -178,7 +178,7 @@ public class CMainMenuScreen : CBaseComponent
 	{
 		Debug.Log("user attempted to rate");
 		CShop.Instance.vPlayVFX();
-		CGlobals.Profile.unCoins += 100u;
+		CGlobals.Profile.unCoins += 100;
 		CGlobals.Instance.vSaveActiveProfile();
 		this.RateButton.gameObject.SetActive(false);
 	}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A loot entry that carries a value of type T.
+/// </summary>
+public interface ILTValue<T> : ILTObject
+{
+}
