@@ -232,7 +232,7 @@ public class CProfileInfo : CJSONBase
         get
         {
             // A negative stored value reads as 0.
-            return Mathf.Max( m_JSON.Get( "highdistance_u", 0 ), 0 );
+            return Mathf.Max( m_JSON.Get( "highdistance_u", 0f ), 0f );
         }
         set
         {
@@ -262,7 +262,7 @@ public class CProfileInfo : CJSONBase
     {
         get
         {
-            return Mathf.Max( m_JSON.Get( "totaldistance_u", 0 ), 0 );
+            return Mathf.Max( m_JSON.Get( "totaldistance_u", 0f ), 0f );
         }
         set
         {
