@@ -138,3 +138,29 @@ public class UIEventTrigger : MonoBehaviour
             EventDelegate.Execute( onPress );
     }
 }
+
+/// <summary>
+/// Shows its objects while the toggle on its object is on, and hides them while it is off.
+/// </summary>
+public class UIToggledObjects : MonoBehaviour
+{
+    public List<GameObject> activate = new List<GameObject>( );
+
+    private void Awake( )
+    {
+        UIToggle t_Toggle = GetComponent<UIToggle>( );
+        t_Toggle.onChange.Add( new EventDelegate( vToggle ) );
+        vShow( t_Toggle.value );
+    }
+
+    private void vToggle( )
+    {
+        vShow( UIToggle.current.value );
+    }
+
+    private void vShow( bool p_fShow )
+    {
+        foreach( GameObject t_Object in activate )
+            t_Object.SetActive( p_fShow );
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Runs the game as the host does, in a fresh data folder, with what it prints kept in Output.
+/// </summary>
+public abstract class HostTest : IDisposable
+{
+    private readonly TextWriter m_Console = Console.Out;
+    protected readonly StringWriter Output = new StringWriter( );
+
+    protected HostTest( )
+    {
+        Environment.SetEnvironmentVariable( "UNITY_PERSISTENT_DATA_PATH", Path.Combine( Path.GetTempPath( ), "host-tests-" + Guid.NewGuid( ).ToString( "N" ) ) );
+        Console.SetOut( Output );
+    }
+
+    public void Dispose( )
+    {
+        CHost.vQuit( );
+        Console.SetOut( m_Console );
+    }
+
+    protected static void vRun( params string[] p_astrCommands )
+    {
+        foreach( string t_strCommand in p_astrCommands )
+            Assert.True( CHost.fCommand( t_strCommand ), t_strCommand );
+    }
+
+    protected static T tFind<T>( ) where T : UnityEngine.Object
+    {
+        return UnityEngine.Object.FindObjectOfType<T>( );
+    }
+}
