@@ -42,6 +42,7 @@ public static class CHost
     {
         EngineHost.vReset( );
         CMenuScenes.vRegister( );
+        CGameScenes.vRegister( );
         EngineHost.vLoadLevel( "scn_Splash" );
         EngineHost.vSendToAll( "OnApplicationFocus", true );
         vWait( 2 * FRAME );

@@ -388,6 +388,8 @@ public class CHUDControl : CBaseComponent
 			// This model is always denied the recording option.
 			EveryplayRecordingWidget.gameObject.SetActive(false);
 		}
+
+        StartCoroutine(coUpdate(4f));
     }
     
     private void Update()
