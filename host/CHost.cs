@@ -40,6 +40,8 @@ public static class CHost
     /// </summary>
     public static void vStart( )
     {
+        // The stand-in device is an English phone set to the United States, which prices show.
+        CultureInfo.CurrentCulture = new CultureInfo( "en-US" );
         EngineHost.vReset( );
         CMenuScenes.vRegister( );
         CGameScenes.vRegister( );
