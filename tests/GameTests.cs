@@ -15,35 +15,6 @@ public class GameTests : HostTest
         CHost.vStart( );
     }
 
-    private static void vEnter( int p_nMission )
-    {
-        vRun( "click PlayButton", "click Button" + p_nMission, "wait 0.5" );
-        Assert.Equal( CGameplayScreen.EState.PreGame, CGameplayScreen.State );
-    }
-
-    private static void vLaunch( )
-    {
-        vRun( "tap", "wait 4" );
-        Assert.Equal( CGameplayScreen.EState.Gameplay, CGameplayScreen.State );
-    }
-
-    private static void vKeepFlying( )
-    {
-        CGameplayScreen.Dictator.MinY = float.MinValue;
-        CGameplayScreen.Dictator.MaxY = float.MaxValue;
-    }
-
-    private static void vCrash( )
-    {
-        vRun( "touch Obstacle", "wait 4" );
-        Assert.Equal( CGameplayScreen.EState.PostGame, CGameplayScreen.State );
-    }
-
-    private static string strLabel( string p_strName )
-    {
-        return GameObject.Find( p_strName ).GetComponent<UILabel>( ).text;
-    }
-
     [Fact]
     public void ARunScoresCrashesShowsTheResultsAndBackKeepsThemInTheProfile( )
     {

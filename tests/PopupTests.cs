@@ -15,11 +15,6 @@ public class PopupTests : HostTest
         m_nChoice = p_nChoice;
     }
 
-    private static string strLabel( string p_strName )
-    {
-        return GameObject.Find( p_strName ).GetComponent<UILabel>( ).text;
-    }
-
     [Fact]
     public void PopupsShowTheirTextsAndEachButtonReportsItsNumber( )
     {
