@@ -130,18 +130,8 @@ public static class CMenuScenes
         t_Popup.Tweener = twFadeIn( t_Root, 0.25f );
         t_Popup.BackButton = btnNew( "BackButton", t_Root, t_Popup.vCancel );
         t_Popup.ProfileTexture = tNew<UITexture>( "ProfileTexture", t_Root );
-
-        t_Popup.WidgetSettings = tNew<UIWidget>( "WidgetSettings", t_Root );
-        GameObject t_Settings = t_Popup.WidgetSettings.gameObject;
-        t_Popup.SettingsHeaderLabel = lblNew( "SettingsHeaderLabel", t_Settings );
-        t_Popup.SettingsBodyLabel = lblNew( "SettingsBodyLabel", t_Settings );
-        t_Popup.ButtonConnect = btnNew( "ButtonConnect", t_Settings, t_Popup.vOnLoginPressed );
-
-        t_Popup.WidgetPost = tNew<UIWidget>( "WidgetPost", t_Root );
-        GameObject t_Post = t_Popup.WidgetPost.gameObject;
-        t_Popup.InputPost = tNew<UIInput>( "InputPost", t_Post );
-        t_Popup.InputPost.onChange.Add( new EventDelegate( t_Popup.vOnPostChanged ) );
-        t_Popup.ButtonPost = btnNew( "ButtonPost", t_Post, t_Popup.vOnPostPressed );
+        vSocialViews( t_Popup, t_Popup.vOnLoginPressed, out t_Popup.WidgetSettings, out t_Popup.SettingsHeaderLabel, out t_Popup.SettingsBodyLabel, out t_Popup.ButtonConnect );
+        vPostView( t_Popup, t_Popup.vOnPostChanged, t_Popup.vOnPostPressed, out t_Popup.WidgetPost, out t_Popup.InputPost, out t_Popup.ButtonPost );
         return t_Root;
     }
 
@@ -151,20 +141,32 @@ public static class CMenuScenes
         CPopupTwitter t_Popup = t_Root.AddComponent<CPopupTwitter>( );
         t_Popup.Tweener = twFadeIn( t_Root, 0.25f );
         t_Popup.BackButton = btnNew( "BackButton", t_Root, t_Popup.vCancel );
-
-        t_Popup.WidgetSettings = tNew<UIWidget>( "WidgetSettings", t_Root );
-        GameObject t_Settings = t_Popup.WidgetSettings.gameObject;
-        t_Popup.SettingsHeaderLabel = lblNew( "SettingsHeaderLabel", t_Settings );
-        t_Popup.SettingsBodyLabel = lblNew( "SettingsBodyLabel", t_Settings );
-        t_Popup.ButtonConnect = btnNew( "ButtonConnect", t_Settings, t_Popup.vOnLoginPressed );
-
-        t_Popup.WidgetPost = tNew<UIWidget>( "WidgetPost", t_Root );
-        GameObject t_Post = t_Popup.WidgetPost.gameObject;
-        t_Popup.PostLengthLabel = lblNew( "PostLengthLabel", t_Post );
-        t_Popup.InputPost = tNew<UIInput>( "InputPost", t_Post );
-        t_Popup.InputPost.onChange.Add( new EventDelegate( t_Popup.vOnTweetChanged ) );
-        t_Popup.ButtonPost = btnNew( "ButtonPost", t_Post, t_Popup.vOnTweetPressed );
+        vSocialViews( t_Popup, t_Popup.vOnLoginPressed, out t_Popup.WidgetSettings, out t_Popup.SettingsHeaderLabel, out t_Popup.SettingsBodyLabel, out t_Popup.ButtonConnect );
+        vPostView( t_Popup, t_Popup.vOnTweetChanged, t_Popup.vOnTweetPressed, out t_Popup.WidgetPost, out t_Popup.InputPost, out t_Popup.ButtonPost );
+        t_Popup.PostLengthLabel = lblNew( "PostLengthLabel", t_Popup.WidgetPost.gameObject );
         return t_Root;
+    }
+
+    /// <summary>
+    /// The settings view of a social popup: its connection state and the connect button.
+    /// </summary>
+    private static void vSocialViews( CPopup p_Popup, EventDelegate.Callback p_cbConnect, out UIWidget p_Settings, out UILabel p_Header, out UILabel p_Body, out UIButton p_Connect )
+    {
+        p_Settings = tNew<UIWidget>( "WidgetSettings", p_Popup.gameObject );
+        p_Header = lblNew( "SettingsHeaderLabel", p_Settings.gameObject );
+        p_Body = lblNew( "SettingsBodyLabel", p_Settings.gameObject );
+        p_Connect = btnNew( "ButtonConnect", p_Settings.gameObject, p_cbConnect );
+    }
+
+    /// <summary>
+    /// The post view of a social popup: the text to post and the post button.
+    /// </summary>
+    private static void vPostView( CPopup p_Popup, EventDelegate.Callback p_cbChanged, EventDelegate.Callback p_cbPost, out UIWidget p_Post, out UIInput p_Input, out UIButton p_Send )
+    {
+        p_Post = tNew<UIWidget>( "WidgetPost", p_Popup.gameObject );
+        p_Input = tNew<UIInput>( "InputPost", p_Post.gameObject );
+        p_Input.onChange.Add( new EventDelegate( p_cbChanged ) );
+        p_Send = btnNew( "ButtonPost", p_Post.gameObject, p_cbPost );
     }
 
     //////////
@@ -180,9 +182,15 @@ public static class CMenuScenes
         t_Shop.CoinLabel = lblNew( "CoinLabel", t_Root );
         t_Shop.PurchaseSFX = clipNew( "PurchaseSFX" );
 
-        t_Shop.MissilePrefab = shopMissilePrefab( );
-        t_Shop.ConsumablePrefab = shopConsumablePrefab( );
-        t_Shop.IapPrefab = shopIAPPrefab( );
+        t_Shop.MissilePrefab = tItemPrefab<CShopItemMissile>( "MissileItem", t_Item =>
+            t_Item.BuyButton = btnItem( t_Item, t_Item.vOnPressed, out t_Item.NameLabel, out t_Item.DescLabel, out t_Item.IconSprite, out t_Item.CostLabel ) );
+        t_Shop.ConsumablePrefab = tItemPrefab<CShopItemConsumable>( "ConsumableItem", t_Item =>
+        {
+            t_Item.BuyButton = btnItem( t_Item, t_Item.vOnPressed, out t_Item.NameLabel, out t_Item.DescLabel, out t_Item.IconSprite, out t_Item.CostLabel );
+            t_Item.CountLabel = lblNew( "CountLabel", t_Item.gameObject );
+        } );
+        t_Shop.IapPrefab = tItemPrefab<CShopItemIAP>( "IAPItem", t_Item =>
+            t_Item.BuyButton = btnItem( t_Item, t_Item.vOnPressed, out t_Item.NameLabel, out t_Item.DescLabel, out t_Item.IconSprite, out t_Item.CostLabel ) );
         t_Shop.MissileGrid = tNew<UIGrid>( "MissileGrid", t_Root );
         t_Shop.ConsumableGrid = tNew<UIGrid>( "ConsumableGrid", t_Root );
         t_Shop.IapGrid = tNew<UIGrid>( "IapGrid", t_Root );
@@ -204,49 +212,26 @@ public static class CMenuScenes
         return t_Root;
     }
 
-    private static CShopItemMissile shopMissilePrefab( )
+    private static T tItemPrefab<T>( string p_strName, System.Action<T> p_Bind ) where T : Component
     {
-        return EngineHost.goRegisterPrefab( "Shop/MissileItem", ( ) =>
+        return EngineHost.goRegisterPrefab( "Shop/" + p_strName, ( ) =>
         {
-            GameObject t_Root = goNew( "MissileItem" );
-            CShopItemMissile t_Item = t_Root.AddComponent<CShopItemMissile>( );
-            t_Item.NameLabel = lblNew( "NameLabel", t_Root );
-            t_Item.DescLabel = lblNew( "DescLabel", t_Root );
-            t_Item.IconSprite = tNew<UISprite>( "IconSprite", t_Root );
-            t_Item.CostLabel = lblNew( "CostLabel", t_Root );
-            t_Item.BuyButton = btnNew( "BuyButton", t_Root, t_Item.vOnPressed );
-            return t_Root;
-        } ).GetComponent<CShopItemMissile>( );
+            T t_Item = goNew( p_strName ).AddComponent<T>( );
+            p_Bind( t_Item );
+            return t_Item.gameObject;
+        } ).GetComponent<T>( );
     }
 
-    private static CShopItemConsumable shopConsumablePrefab( )
+    /// <summary>
+    /// A shop item's name, description, icon and cost, and its buy button, which is returned.
+    /// </summary>
+    private static UIButton btnItem( Component p_Item, EventDelegate.Callback p_cbBuy, out UILabel p_Name, out UILabel p_Desc, out UISprite p_Icon, out UILabel p_Cost )
     {
-        return EngineHost.goRegisterPrefab( "Shop/ConsumableItem", ( ) =>
-        {
-            GameObject t_Root = goNew( "ConsumableItem" );
-            CShopItemConsumable t_Item = t_Root.AddComponent<CShopItemConsumable>( );
-            t_Item.NameLabel = lblNew( "NameLabel", t_Root );
-            t_Item.DescLabel = lblNew( "DescLabel", t_Root );
-            t_Item.IconSprite = tNew<UISprite>( "IconSprite", t_Root );
-            t_Item.CostLabel = lblNew( "CostLabel", t_Root );
-            t_Item.CountLabel = lblNew( "CountLabel", t_Root );
-            t_Item.BuyButton = btnNew( "BuyButton", t_Root, t_Item.vOnPressed );
-            return t_Root;
-        } ).GetComponent<CShopItemConsumable>( );
-    }
-
-    private static CShopItemIAP shopIAPPrefab( )
-    {
-        return EngineHost.goRegisterPrefab( "Shop/IAPItem", ( ) =>
-        {
-            GameObject t_Root = goNew( "IAPItem" );
-            CShopItemIAP t_Item = t_Root.AddComponent<CShopItemIAP>( );
-            t_Item.NameLabel = lblNew( "NameLabel", t_Root );
-            t_Item.DescLabel = lblNew( "DescLabel", t_Root );
-            t_Item.IconSprite = tNew<UISprite>( "IconSprite", t_Root );
-            t_Item.CostLabel = lblNew( "CostLabel", t_Root );
-            t_Item.BuyButton = btnNew( "BuyButton", t_Root, t_Item.vOnPressed );
-            return t_Root;
-        } ).GetComponent<CShopItemIAP>( );
+        GameObject t_Root = p_Item.gameObject;
+        p_Name = lblNew( "NameLabel", t_Root );
+        p_Desc = lblNew( "DescLabel", t_Root );
+        p_Icon = tNew<UISprite>( "IconSprite", t_Root );
+        p_Cost = lblNew( "CostLabel", t_Root );
+        return btnNew( "BuyButton", t_Root, p_cbBuy );
     }
 }

@@ -3,15 +3,12 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Lays its active children out in rows of cells, maxPerLine to a row (0: one row).
+/// Lays its active children out in rows of square cells, PER_LINE to a row.
 /// </summary>
 public class UIGrid : MonoBehaviour
 {
-    public float cellWidth = 200f;
-
-    public float cellHeight = 200f;
-
-    public int maxPerLine;
+    private const float CELL = 200f;
+    private const int PER_LINE = 3;
 
     public void Reposition( )
     {
@@ -21,9 +18,7 @@ public class UIGrid : MonoBehaviour
             Transform t_Child = transform.GetChild( i );
             if( !t_Child.gameObject.activeSelf )
                 continue;
-            int t_nColumn = maxPerLine > 0 ? t_nIndex % maxPerLine : t_nIndex;
-            int t_nRow = maxPerLine > 0 ? t_nIndex / maxPerLine : 0;
-            t_Child.localPosition = new Vector3( t_nColumn * cellWidth, -t_nRow * cellHeight, 0f );
+            t_Child.localPosition = new Vector3( t_nIndex % PER_LINE * CELL, -( t_nIndex / PER_LINE ) * CELL, 0f );
             t_nIndex++;
         }
     }
