@@ -46,9 +46,12 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>
+    /// A physics collision; the host reports contacts as triggers, so none is ever made here.
+    /// </summary>
     public class Collision2D
     {
-        public Collider2D collider { get; internal set; }
+        public Collider2D collider { get; }
     }
 
     public class Collider : Component

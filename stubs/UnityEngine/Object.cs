@@ -178,11 +178,7 @@ namespace UnityEngine
         internal bool m_fDone;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float m_rSeconds;
 
