@@ -161,7 +161,7 @@ public static class CHost
         UIButton t_Button = t_Target.GetComponent<UIButton>( );
         if( t_Button != null && !t_Button.isEnabled )
             Console.WriteLine( t_strName + " is disabled" );
-        t_Target.SendMessage( "OnClick" );
+        EngineHost.vInput( ( ) => t_Target.SendMessage( "OnClick" ) );
         vWait( FRAME );
     }
 
@@ -173,7 +173,7 @@ public static class CHost
             Console.WriteLine( "There is nothing to tap here" );
             return;
         }
-        t_Collider.SendMessage( "OnPress", true );
+        EngineHost.vInput( ( ) => t_Collider.SendMessage( "OnPress", true ) );
         vWait( FRAME );
     }
 
@@ -184,7 +184,7 @@ public static class CHost
             UIInput t_Input = t_Object.GetComponent<UIInput>( );
             if( t_Object.name == p_strName && t_Object.activeInHierarchy && t_Input != null )
             {
-                t_Input.value = p_strText;
+                EngineHost.vInput( ( ) => t_Input.value = p_strText );
                 vWait( FRAME );
                 return;
             }
@@ -229,7 +229,8 @@ public static class CHost
 
     /// <summary>
     /// Prints every visible label, input, button and toggle; a name shown more than once is
-    /// numbered, as click takes it.
+    /// numbered, as click takes it. While a missile flies, its height and band, and each pickup in
+    /// play.
     /// </summary>
     private static void vShow( )
     {
@@ -266,6 +267,17 @@ public static class CHost
                 Console.WriteLine( "button " + t_strName + ( t_Button.isEnabled ? "" : " (disabled)" ) );
             if( t_Toggle != null )
                 Console.WriteLine( "toggle " + t_strName + ( t_Toggle.value ? " (on)" : " (off)" ) );
+        }
+
+        CLilDic t_Missile = UnityEngine.Object.FindObjectOfType<CLilDic>( );
+        if( t_Missile == null || t_Missile._rigidbody.isKinematic )
+            return;
+        Vector3 t_v3Missile = t_Missile.transform.localPosition;
+        Console.WriteLine( "missile: x " + Mathf.RoundToInt( t_v3Missile.x ) + ", height " + Mathf.RoundToInt( t_v3Missile.y ) + ", band " + t_Missile.MinY + " to " + t_Missile.MaxY );
+        foreach( CPickupZone t_Pickup in UnityEngine.Object.FindObjectsOfType<CPickupZone>( ) )
+        {
+            Vector3 t_v3Pickup = t_Pickup.transform.localPosition;
+            Console.WriteLine( "pickup " + t_Pickup.name + ": x " + Mathf.RoundToInt( t_v3Pickup.x ) + ", height " + Mathf.RoundToInt( t_v3Pickup.y ) );
         }
     }
 

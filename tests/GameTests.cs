@@ -18,10 +18,8 @@ public class GameTests : HostTest
     [Fact]
     public void ARunScoresCrashesShowsTheResultsAndBackKeepsThemInTheProfile( )
     {
-        vEnter( 1 );
+        vRun( "click PlayButton", "click Button1", "tap", "wait 0.1" );
         Assert.Equal( CGameplayScreen.EGameMode.Classic, CGlobals.InterimData.eGameMode );
-        Assert.Equal( "", strLabel( "CountdownLabel" ) );
-        vRun( "tap", "wait 0.1" );
         Assert.Equal( "( 3 )", strLabel( "CountdownLabel" ) );
         vRun( "wait 3.9" );
         Assert.Equal( "( GO! )", strLabel( "CountdownLabel" ) );

@@ -21,6 +21,7 @@ namespace UnityEngine
         private static readonly List<Object> ms_lstToDestroy = new List<Object>( );
         private static readonly List<Coroutine> ms_lstCoroutines = new List<Coroutine>( );
         private static readonly List<GameObject> ms_lstBuilt = new List<GameObject>( );
+        private static readonly List<Action> ms_lstInput = new List<Action>( );
         private static readonly Dictionary<(Type, string, int), MethodInfo> ms_dictMethods = new Dictionary<(Type, string, int), MethodInfo>( );
         private static int ms_nDeferred;
         private static bool ms_fBuildingScene;
@@ -135,6 +136,7 @@ namespace UnityEngine
             ms_lstObjects.Clear( );
             ms_lstToDestroy.Clear( );
             ms_lstCoroutines.Clear( );
+            ms_lstInput.Clear( );
             ms_setKeysDown.Clear( );
             ms_lstSceneNames.Clear( );
             ms_dictScenes.Clear( );
@@ -150,8 +152,9 @@ namespace UnityEngine
         ////////////////
 
         /// <summary>
-        /// Runs one frame of the given length: physics, Start, Update, coroutines, LateUpdate, then
-        /// the destroys and the scene load asked for during the frame.
+        /// Runs one frame of the given length: physics, Start, the input handed in since the last
+        /// frame, Update, coroutines, LateUpdate, then the destroys and the scene load asked for
+        /// during the frame.
         /// </summary>
         public static void vRunFrame( float p_rSeconds )
         {
@@ -169,6 +172,10 @@ namespace UnityEngine
                     vSend( t_Script, "Start" );
                 }
             }
+            Action[] t_aInput = ms_lstInput.ToArray( );
+            ms_lstInput.Clear( );
+            foreach( Action t_Input in t_aInput )
+                t_Input( );
             foreach( MonoBehaviour t_Script in lstLiveScripts( ) )
             {
                 if( t_Script.m_fStarted && t_Script.m_fLive )
@@ -189,6 +196,15 @@ namespace UnityEngine
                 ms_strPendingLevel = null;
                 vLoadLevel( t_strScene );
             }
+        }
+
+        /// <summary>
+        /// Hands a touch, click or typed text to the next frame, which delivers it after its Start
+        /// calls and before its Update calls, as the engine's input reaches the scripts.
+        /// </summary>
+        public static void vInput( Action p_Input )
+        {
+            ms_lstInput.Add( p_Input );
         }
 
         /// <summary>
