@@ -63,6 +63,12 @@ public class CMainMenuScreen : CBaseComponent
 		this.vSetRateButton();
 	}
 
+	private void OnDestroy()
+	{
+		// UniRate is kept across scenes, so the handler subscribed in Start is taken off here.
+		UniRate.Instance.OnUserAttemptToRate -= new UniRate.OnUserAttemptToRateDelegate(this.vUserRated);
+	}
+
 	private void Update()
 	{
 		if (Input.GetKeyDown(KeyCode.Escape))
@@ -196,7 +202,7 @@ public class CMainMenuScreen : CBaseComponent
 	private void vSetRateButton()
 	{
 		this.RateButton.gameObject.SetActive(!UniRate.Instance.ratedThisVersion);
-		// Subscribed once per Start; the handler is never removed here.
+		// Subscribed once per Start; OnDestroy removes it.
 		UniRate.Instance.OnUserAttemptToRate += new UniRate.OnUserAttemptToRateDelegate(this.vUserRated);
 	}
 

@@ -97,15 +97,20 @@ public class ShopTests : HostTest
     }
 
     [Fact]
-    public void RatingGrants100CoinsAndTheButtonStaysHidden( )
+    public void RatingAfterARunGrants100CoinsOnceAndTheButtonStaysHidden( )
     {
+        vEnter( 1 );
+        vLaunch( );
+        vCrash( );
+        vRun( "click Back", "wait 2" );
+        int t_unCoins = CGlobals.Profile.unCoins;
         vRun( "click RateButton" );
-        Assert.Equal( 100, CGlobals.Profile.unCoins );
+        Assert.Equal( t_unCoins + 100, CGlobals.Profile.unCoins );
         Assert.False( CMainMenuScreen.Instance.RateButton.gameObject.activeSelf );
 
         CHost.vQuit( );
         CHost.vStart( );
-        Assert.Equal( 100, CGlobals.Profile.unCoins );
+        Assert.Equal( t_unCoins + 100, CGlobals.Profile.unCoins );
         Assert.False( CMainMenuScreen.Instance.RateButton.gameObject.activeSelf );
     }
 }
