@@ -153,8 +153,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs one frame of the given length: physics, Start, the input handed in since the last
-        /// frame, Update, coroutines, LateUpdate, then the destroys and the scene load asked for
-        /// during the frame.
+        /// frame and Start for what it made, Update, coroutines, LateUpdate, then the destroys and
+        /// the scene load asked for during the frame.
         /// </summary>
         public static void vRunFrame( float p_rSeconds )
         {
@@ -164,18 +164,12 @@ namespace UnityEngine
             foreach( Rigidbody2D t_Body in lstActiveComponents( typeof( Rigidbody2D ) ) )
                 t_Body.vStep( Time.deltaTime );
 
-            foreach( MonoBehaviour t_Script in lstLiveScripts( ) )
-            {
-                if( !t_Script.m_fStarted && t_Script.m_fLive )
-                {
-                    t_Script.m_fStarted = true;
-                    vSend( t_Script, "Start" );
-                }
-            }
+            vStartNew( );
             Action[] t_aInput = ms_lstInput.ToArray( );
             ms_lstInput.Clear( );
             foreach( Action t_Input in t_aInput )
                 t_Input( );
+            vStartNew( );
             foreach( MonoBehaviour t_Script in lstLiveScripts( ) )
             {
                 if( t_Script.m_fStarted && t_Script.m_fLive )
@@ -195,6 +189,18 @@ namespace UnityEngine
                 string t_strScene = ms_strPendingLevel;
                 ms_strPendingLevel = null;
                 vLoadLevel( t_strScene );
+            }
+        }
+
+        private static void vStartNew( )
+        {
+            foreach( MonoBehaviour t_Script in lstLiveScripts( ) )
+            {
+                if( !t_Script.m_fStarted && t_Script.m_fLive )
+                {
+                    t_Script.m_fStarted = true;
+                    vSend( t_Script, "Start" );
+                }
             }
         }
 
