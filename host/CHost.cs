@@ -197,8 +197,8 @@ public static class CHost
     /// </summary>
     private static void vTouch( string p_strTag )
     {
-        CLilDic t_Missile = UnityEngine.Object.FindObjectOfType<CLilDic>( );
-        if( t_Missile == null || t_Missile._rigidbody.isKinematic )
+        CLilDic t_Missile = dicFlying( );
+        if( t_Missile == null )
         {
             Console.WriteLine( "No missile is flying" );
             return;
@@ -269,8 +269,8 @@ public static class CHost
                 Console.WriteLine( "toggle " + t_strName + ( t_Toggle.value ? " (on)" : " (off)" ) );
         }
 
-        CLilDic t_Missile = UnityEngine.Object.FindObjectOfType<CLilDic>( );
-        if( t_Missile == null || t_Missile._rigidbody.isKinematic )
+        CLilDic t_Missile = dicFlying( );
+        if( t_Missile == null )
             return;
         Vector3 t_v3Missile = t_Missile.transform.localPosition;
         Console.WriteLine( "missile: x " + Mathf.RoundToInt( t_v3Missile.x ) + ", height " + Mathf.RoundToInt( t_v3Missile.y ) + ", band " + t_Missile.MinY + " to " + t_Missile.MaxY );
@@ -279,6 +279,15 @@ public static class CHost
             Vector3 t_v3Pickup = t_Pickup.transform.localPosition;
             Console.WriteLine( "pickup " + t_Pickup.name + ": x " + Mathf.RoundToInt( t_v3Pickup.x ) + ", height " + Mathf.RoundToInt( t_v3Pickup.y ) );
         }
+    }
+
+    /// <summary>
+    /// The missile in play while its body moves, else null.
+    /// </summary>
+    private static CLilDic dicFlying( )
+    {
+        CLilDic t_Missile = UnityEngine.Object.FindObjectOfType<CLilDic>( );
+        return t_Missile != null && !t_Missile._rigidbody.isKinematic ? t_Missile : null;
     }
 
     /// <summary>
