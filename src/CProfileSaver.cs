@@ -43,8 +43,19 @@ public abstract class CProfileSaver
 		k_FileStream.Close( );
 		
 		CByteStreamReader k_Stream = new CByteStreamReader( p_aData );
-		// Parse failures are not caught here, so a corrupt file throws before the callback runs.
-		CGlobals.Profile = new CProfileInfo( new JSONObject( k_Stream.strRead( ), false ) );
+		// A corrupt or truncated file is handled like an unreadable one.
+		try
+		{
+			CGlobals.Profile = new CProfileInfo( new JSONObject( k_Stream.strRead( ), false ) );
+		}
+		catch ( System.Exception k_Exception )
+		{
+			FlurryCombo.vLogError ( "File Error", "vLoadProfileData( ) -> Save file is corrupt: " + k_Exception.Message, "CProfileSaver.cs" );
+			Debug.LogWarning( "vLoadProfileData( ) -> Save file is corrupt." );
+			CGlobals.Profile = new CProfileInfo( );
+			if ( p_cbLoaded != null ) { p_cbLoaded( false ); }
+			return;
+		}
 		
 		if ( p_cbLoaded != null ) { p_cbLoaded( true ); }
 		Debug.Log( "vLoadProfileData( ) -> Successfully loaded profile data for " + CGlobals.Profile.strName + " from file " + FileName + "\n" + CGlobals.Profile.ToJSON( ).ToString( true ) );

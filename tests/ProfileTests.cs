@@ -52,10 +52,19 @@ public class ProfileTests
     }
 
     [Fact]
-    public void MissingFileGivesAFreshProfileAndDeleteRemovesTheFile( )
+    public void MissingOrTruncatedFileGivesAFreshProfileAndDeleteRemovesTheFile( )
     {
         CGlobals.Profile.unCoins = 10;
         bool? t_fLoaded = null;
+        CProfileSaver.vLoadProfileData( p_fLoaded => t_fLoaded = p_fLoaded );
+        Assert.False( t_fLoaded );
+        Assert.Equal( 0, CGlobals.Profile.unCoins );
+
+        CGlobals.Profile.unCoins = 10;
+        CProfileSaver.vSaveProfileData( );
+        byte[] t_aSaved = File.ReadAllBytes( strSaveFile );
+        File.WriteAllBytes( strSaveFile, t_aSaved[ ..( t_aSaved.Length / 2 ) ] );
+        t_fLoaded = null;
         CProfileSaver.vLoadProfileData( p_fLoaded => t_fLoaded = p_fLoaded );
         Assert.False( t_fLoaded );
         Assert.Equal( 0, CGlobals.Profile.unCoins );
