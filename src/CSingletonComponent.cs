@@ -33,7 +33,8 @@ public abstract class CSingletonComponent<T>:CBaseComponent where T : MonoBehavi
 	
 	protected virtual void Awake()
 	{
-		if( CSingletonComponent<T>._Instance != null )
+		// An Instance read from another Awake may already hold this very object.
+		if( CSingletonComponent<T>._Instance != null && CSingletonComponent<T>._Instance != this )
 			Destroy( this ) ;
 		else
 		{

@@ -24,6 +24,14 @@ public class EngineTests
         }
     }
 
+    private class CEarlyReader : MonoBehaviour
+    {
+        private void Awake( )
+        {
+            Assert.NotNull( CPoolManager.Instance );
+        }
+    }
+
     public EngineTests( )
     {
         EngineHost.vReset( );
@@ -40,8 +48,14 @@ public class EngineTests
     [Fact]
     public void SingletonFindsItsObjectAndOnlyTheFirstSurvivesASceneLoad( )
     {
+        EngineHost.vRegisterScene( "scn_First", ( ) =>
+        {
+            new GameObject( "Reader" ).AddComponent<CEarlyReader>( );
+            new GameObject( "First" ).AddComponent<CPoolManager>( );
+        } );
         EngineHost.vRegisterScene( "scn_Next", ( ) => new GameObject( "Scenery" ) );
-        CPoolManager t_First = new GameObject( "First" ).AddComponent<CPoolManager>( );
+        EngineHost.vLoadLevel( "scn_First" );
+        CPoolManager t_First = GameObject.Find( "First" ).GetComponent<CPoolManager>( );
         Assert.Same( t_First, CPoolManager.Instance );
 
         CPoolManager t_Second = new GameObject( "Second" ).AddComponent<CPoolManager>( );
