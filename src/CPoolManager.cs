@@ -47,9 +47,10 @@ public class CPoolManager : CSingletonComponent<CPoolManager>
 		
 		string strObject = strPoolName( p_Prefab.name );
 
-		// A pooled prefab goes through the name overload so it can take an instance already in the
-		// pool.
-		if( fIsPooled( strObject ) == true )
+		// A pooled prefab with an instance waiting goes through the name overload to take it; with
+		// its pool empty the prefab itself is copied, as it may be in neither PooledObjects nor
+		// Resources.
+		if( fIsPooled( strObject ) == true && nPooledCount( strObject ) > 0 )
 			return goInstantiate( p_Prefab.name );
 		
 		return (GameObject)Instantiate( p_Prefab );

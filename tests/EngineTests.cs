@@ -106,6 +106,7 @@ public class EngineTests
         Assert.False( t_Rock.activeSelf );
         Assert.Equal( "+Rock Pool", t_Rock.transform.parent.name );
         Assert.Same( t_Rock, CPoolManager.goInstantiate( "Rock" ) );
+        Assert.NotNull( CPoolManager.goInstantiate( t_Rock, Vector3.zero, Quaternion.identity ) );
     }
 
     [Fact]
