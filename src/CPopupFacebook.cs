@@ -204,6 +204,11 @@ public class CPopupFacebook : CPopup
 	void vOnLoginSuccess()
 	{
         Facebook.instance.getMe( vOnGetMe );
+		// A post opened before login asks for publish_actions now, as vInitialize does with a session.
+		if ( !m_fSettings && !FacebookCombo.getSessionPermissions( ).Contains( "publish_actions" ) )
+		{
+			FacebookCombo.reauthorizeWithPublishPermissions( new string[] { "publish_actions" }, FacebookSessionDefaultAudience.Friends );
+		}
 		// Runs on preLoginSucceededEvent, so the achievement unlocks on every successful login
 		// while this popup is open.
 		CGlobals.Profile.vUnlockAchievement( EAchievement.ConnectFacebook );

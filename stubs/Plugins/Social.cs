@@ -1,7 +1,7 @@
 // Stand-in for the sign-in services: Prime31's Twitter (TwitterCombo, TwitterManager) and
 // Facebook (FacebookCombo, Facebook, FacebookManager, FacebookMeResult,
 // FacebookSessionDefaultAudience) plug-ins. A local stand-in account logs in at once, and posts
-// are printed instead of sent.
+// are printed instead of sent; a Facebook post needs the publish_actions permission.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -129,9 +129,9 @@ public class Facebook
 
     public void postMessage( string p_strMessage, Action<string, object> p_cbCompletion )
     {
-        if( !FacebookCombo.ms_fSession )
+        if( !FacebookCombo.ms_fSession || !FacebookCombo.getSessionPermissions( ).Contains( "publish_actions" ) )
         {
-            p_cbCompletion( "no session", null );
+            p_cbCompletion( "publish_actions not granted", null );
             return;
         }
         Console.WriteLine( "[facebook] " + msr_strUserName + " posts: " + p_strMessage );
