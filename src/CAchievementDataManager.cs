@@ -18,7 +18,7 @@ public class CAchievementDataManager
             new Dictionary<EConsumable, uint>(){{ EConsumable.BasketBall, 1 }}),
         new CAchievementData(100f, "littledictator.donottalkidly", "CgkIwbKutqASEAIQAg", "CgkIwbKutqASEAIQAg", 150,
             new Dictionary<EConsumable, uint>(){{ EConsumable.BasketBall, 1 }, { EConsumable.DoubleRainbow, 1 }}),
-        new CAchievementData(500f, "littledictator.axisofevil", "CgkIwbKutqASEAIQCA", "CgkIwbKutqASEAIQCA", 1000,
+        new CAchievementData(500f, "littledictator.axisofevil", "CgkIwbKutqASEAIQBQ", "CgkIwbKutqASEAIQBQ", 1000,
             new Dictionary<EConsumable, uint>(){{ EConsumable.Cognac, 5 }}),
         new CAchievementData(1000f, "littledictator.rideitlikeapegasus", "CgkIwbKutqASEAIQBw", "CgkIwbKutqASEAIQBw", 2000,
             new Dictionary<EConsumable, uint>(){{ EConsumable.BasketBall, 5 }, { EConsumable.Cognac, 5 }, { EConsumable.DoubleRainbow, 5 }}),

@@ -90,8 +90,10 @@ public class ServicesTests : HostTest
         Assert.True( PlayGameServices.isSignedIn( ) );
 
         CGlobals.Profile.vUnlockAchievement( EAchievement.Distance10 );
+        CGlobals.Profile.vUnlockAchievement( EAchievement.Distance20 );
         vRun( "click AchievementsButton" );
         Assert.Contains( CAchievementDataManager.msr_aAchievementDatas[ (int)EAchievement.Distance10 ].strKey, Output.ToString( ) );
+        Assert.DoesNotContain( CAchievementDataManager.msr_aAchievementDatas[ (int)EAchievement.Launch500 ].strKey, Output.ToString( ) );
     }
 
     [Fact]
