@@ -78,9 +78,8 @@ public class CRandomizer
 					for( int nCount = 0; nCount < (nResult == 0 ? 1 : nResult); ++nCount )
 						nRoll += Engine.Next( 1, nDie + 1 );
 
-					// The rolled total is added to the count itself, so "2d6" returns 2 plus the
-					// roll (4..14).
-					nResult	+= nRoll;
+					// The rolled total replaces the count, so "2d6" returns 2..12.
+					nResult	= nRoll;
 				}
 			}
 		}

@@ -10,12 +10,11 @@ public class ToolsTests
     public void RollFromStringAddsThenMultipliesThenRolls( )
     {
         Assert.Equal( 14, CRandomizer.nRollFromString( "2+3*4" ) );
-        // Each d1 rolls 1, and the count is added to the roll: 3 + 3.
-        Assert.Equal( 6, CRandomizer.nRollFromString( "3d1" ) );
+        Assert.Equal( 3, CRandomizer.nRollFromString( "3d1" ) );
 
         CRandomizer.vManualSeed( 42 );
         System.Random t_Same = new System.Random( 42 );
-        int t_nExpected = 2 + t_Same.Next( 1, 7 ) + t_Same.Next( 1, 7 );
+        int t_nExpected = t_Same.Next( 1, 7 ) + t_Same.Next( 1, 7 );
         Assert.Equal( t_nExpected, CRandomizer.nRollFromString( "2d6" ) );
     }
 
