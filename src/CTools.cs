@@ -270,6 +270,12 @@ public abstract class CTools
     public static void vSort<T>(ref List<T> p_lstList, int t_nMin, int t_nMax)
         where T : IComparable
     {
+        // An empty range, such as 0..-1 for an empty list, has nothing to sort.
+        if(t_nMin > t_nMax)
+        {
+            return;
+        }
+
         // Quicksort with a middle pivot. min + (max - min) / 2 cannot overflow the way (min + max)
         // / 2 can. For min 2 and max 7 the pivot is 4. The sort is not stable, so equal elements
         // may change order.
@@ -337,6 +343,11 @@ public abstract class CTools
     /// <param name="t_nMax">the highest index in the range</param>
     public static void vSort(ref List<double> p_lstList, int t_nMin, int t_nMax)
     {
+        if(t_nMin > t_nMax)
+        {
+            return;
+        }
+
         // Same partitioning as the generic vSort, but compares the doubles with < and > instead of
         // CompareTo.
         int pivot = t_nMin + (t_nMax - t_nMin) / 2;
@@ -403,8 +414,8 @@ public abstract class CTools
     /// <param name="p_unShuffles">the number of times the list should be shuffled</param>
     public static void vUnsort<T>(ref List<T> p_lstList, int t_nMin, int t_nMax, uint p_unShuffles = 50)
     {
-        // A one-element range has nothing to swap.
-        if(t_nMin == t_nMax)
+        // A one-element or empty range has nothing to swap.
+        if(t_nMin >= t_nMax)
         {
             return;
         }

@@ -29,7 +29,7 @@ public class ToolsTests
     }
 
     [Fact]
-    public void SortsReturnSortedCopiesAndUnsortKeepsTheElements( )
+    public void SortsReturnSortedCopiesAndUnsortKeepsTheElementsOfAnyListEvenEmpty( )
     {
         List<int> t_lstInts = new List<int> { 5, 3, 9, 1, 3 };
         Assert.Equal( new List<int> { 1, 3, 3, 5, 9 }, CTools.lstSort( t_lstInts ) );
@@ -39,6 +39,10 @@ public class ToolsTests
 
         List<int> t_lstShuffled = CTools.lstUnsort( t_lstInts );
         Assert.Equal( t_lstInts.OrderBy( n => n ), t_lstShuffled.OrderBy( n => n ) );
+
+        Assert.Empty( CTools.lstSort( new List<int>( ) ) );
+        Assert.Empty( CTools.lstSort( new List<double>( ) ) );
+        Assert.Empty( CTools.lstUnsort( new List<int>( ) ) );
     }
 
     [Fact]
