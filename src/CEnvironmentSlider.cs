@@ -56,7 +56,7 @@ public class CEnvironmentSlider : CBaseComponent
 		this.m_rOutsideBound = this.Sprites[0].width;
 		for (int i = 1; i < this.Sprites.Count; i++)
 		{
-			this.Sprites[i].cachedTransform.localPosition = new Vector3(this.Sprites[i - 1].cachedTransform.localPosition.x - this.m_rOutsideBound * (float)i, 0f, 0f);
+			this.Sprites[i].cachedTransform.localPosition = new Vector3(this.Sprites[i - 1].cachedTransform.localPosition.x - this.m_rOutsideBound, 0f, 0f);
 		}
 		for (int j = 0; j < this.Sprites.Count; j++)
 		{

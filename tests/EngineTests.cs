@@ -110,6 +110,21 @@ public class EngineTests
     }
 
     [Fact]
+    public void SliderLaysItsSpritesOutOneWidthApart( )
+    {
+        CEnvironmentSlider t_Slider = new GameObject( "Slider" ).AddComponent<CEnvironmentSlider>( );
+        for( int i = 0; i < 3; i++ )
+        {
+            UI2DSprite t_Sprite = new GameObject( "Sprite" + i ).AddComponent<UI2DSprite>( );
+            t_Sprite.width = 100;
+            t_Slider.Sprites.Add( t_Sprite );
+        }
+
+        t_Slider.vUpdate( 0f );
+        Assert.Equal( -200f, t_Slider.Sprites[ 2 ].cachedTransform.localPosition.x );
+    }
+
+    [Fact]
     public void SlowUpdateRunsAtOnceThenAtTheFrequencyGiven( )
     {
         CSlowCounter t_Counter = new GameObject( "Counter" ).AddComponent<CSlowCounter>( );
