@@ -24,7 +24,7 @@ public class CGlobals : CSingletonComponent<CGlobals>
                 Localization.language = "English";
                 break;
             case SystemLanguage.French:
-                Localization.language = "Chinese";
+                Localization.language = "French";
                 break;
         }
 
