@@ -191,7 +191,7 @@ public class CHUDControl : CBaseComponent
 																						{
                                                         								NGUITools.PlaySound(ResultsCoinSFX);
                                                         								ResultsCoinVFX.Play();
-                                                        								ResultsCoinsLabel.text = (m_unStartingCoins + CGlobals.InterimData.rMoneyEarned).ToString();
+                                                        								ResultsCoinsLabel.text = (m_unStartingCoins + Mathf.RoundToInt(CGlobals.InterimData.rMoneyEarned)).ToString();
                                                     									} );
                                                     ResultsCoinsTweener.PlayForward();
                                                     } );
@@ -294,7 +294,7 @@ public class CHUDControl : CBaseComponent
 			ResultsCoinsTweener.SetOnFinished( delegate{} );
                                                     NGUITools.PlaySound(ResultsCoinSFX);
                                                     ResultsCoinVFX.Play();
-			ResultsCoinsLabel.text = (m_unStartingCoins + CGlobals.InterimData.rMoneyEarned).ToString();
+			ResultsCoinsLabel.text = (m_unStartingCoins + Mathf.RoundToInt(CGlobals.InterimData.rMoneyEarned)).ToString();
 		}
 	}
 	
