@@ -277,9 +277,12 @@ public class CPopupFacebook : CPopup
 	{
 		Debug.Log( "vOnPost( ) -> " + p_strMsg + " : " + p_Object );
 
-		// Runs for any post callback whether or not it reports an error, then closes the popup.
-		CGlobals.Profile.vUnlockAchievement( EAchievement.PostFacebook );
-		FlurryCombo.vLogEvent( "social_facebook_posted" );
+		// Only a post that came back with a result counts; the popup closes either way.
+		if ( p_Object != null )
+		{
+			CGlobals.Profile.vUnlockAchievement( EAchievement.PostFacebook );
+			FlurryCombo.vLogEvent( "social_facebook_posted" );
+		}
 		
 		vCancel( );
 	}
