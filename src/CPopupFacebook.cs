@@ -248,6 +248,8 @@ public class CPopupFacebook : CPopup
 			Facebook.instance.fetchProfileImageForUserId( ms_MeResult.id, vOnGetProfilePicture );
 		}
 		
+		// A popup closed before the answer came has no views left to redraw.
+		if ( this == null ) { return; }
 		// Redraws whichever view is active so the fetched name appears.
 		if ( m_fSettings ) { vSetupSettings( ); }
 		else { vSetupPost( ); }
@@ -266,6 +268,7 @@ public class CPopupFacebook : CPopup
 			FlurryCombo.vLogError( "Facebook Error", "vOnGetProfilePicture( ) -> p_texPicture == NULL", "CPopupFacebook.cs" );
 		}
 
+		if ( this == null ) { return; }
 		ProfileTexture.mainTexture = p_texPicture;
 		ProfileTexture.enabled = p_texPicture != null;
 	}
