@@ -29,16 +29,16 @@ public class CCurseGenerator : CBaseComponent
 	{
 		// Each pick decrements that slot's count and rerolls while it is still positive, so
 		// recently used curses are skipped for a few draws. Indexes 0..15 map to keys 01..16.
-		int num;
+		int t_nCurse;
 		do
 		{
-			num = CRandomizer.nRandomInRange(0, 15);
-			CCurseGenerator.ms_aUseCount[num]--;
+			t_nCurse = CRandomizer.nRandomInRange(0, 15);
+			CCurseGenerator.ms_aUseCount[t_nCurse]--;
 		}
-		while (CCurseGenerator.ms_aUseCount[num] > 0);
+		while (CCurseGenerator.ms_aUseCount[t_nCurse] > 0);
 		// Adding 5 blocks this curse for about five later picks of the same slot.
-		CCurseGenerator.ms_aUseCount[num] += 5;
-		string text = "kju_explosion_" + (num + 1).ToString("D2");
+		CCurseGenerator.ms_aUseCount[t_nCurse] += 5;
+		string t_strKey = "kju_explosion_" + (t_nCurse + 1).ToString("D2");
 		// Above UpperThreshold the lower labels are used so the text does not cover the character;
 		// vHideCurse reverses the same set.
 		this.m_fLower = (CGameplayScreen.Dictator._transform.localPosition.y > this.UpperThreshold);
@@ -48,8 +48,8 @@ public class CCurseGenerator : CBaseComponent
 			{
 				this.CurseLabelK.cachedTransform.rotation = Quaternion.identity;
 			}
-			this.CurseLabelK.text = Localization.Get(text + "_k");
-			this.CurseLabel.text = "( " + Localization.Get(text) + " )";
+			this.CurseLabelK.text = Localization.Get(t_strKey + "_k");
+			this.CurseLabel.text = "( " + Localization.Get(t_strKey) + " )";
 			this.CurseTweener.PlayForward();
 		}
 		else
@@ -58,8 +58,8 @@ public class CCurseGenerator : CBaseComponent
 			{
 				this.CurseLabelLowerK.cachedTransform.rotation = Quaternion.identity;
 			}
-			this.CurseLabelLowerK.text = Localization.Get(text + "_k");
-			this.CurseLabelLower.text = "( " + Localization.Get(text) + " )";
+			this.CurseLabelLowerK.text = Localization.Get(t_strKey + "_k");
+			this.CurseLabelLower.text = "( " + Localization.Get(t_strKey) + " )";
 			this.CurseTweenerLower.PlayForward();
 		}
 	}

@@ -20,10 +20,10 @@ public class CEnvironment : CBaseComponent
 	public void vReset()
 	{
 		// Triggers are found across the whole scene, not only under this object.
-		CEnvironmentTrigger[] array = UnityEngine.Object.FindObjectsOfType<CEnvironmentTrigger>();
-		for (int i = 0; i < array.Length; i++)
+		CEnvironmentTrigger[] t_aTriggers = UnityEngine.Object.FindObjectsOfType<CEnvironmentTrigger>();
+		for (int i = 0; i < t_aTriggers.Length; i++)
 		{
-			array[i].vReset();
+			t_aTriggers[i].vReset();
 		}
 		for (int j = 0; j < this.Sliders.Count; j++)
 		{

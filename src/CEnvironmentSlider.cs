@@ -30,7 +30,7 @@ public class CEnvironmentSlider : CBaseComponent
 			// sprites 1024 wide, a sprite at x 1030 moves to -1018.
 			if (this.Sprites[i].cachedTransform.localPosition.x > this.m_rOutsideBound)
 			{
-				this.Sprites[i].cachedTransform.localPosition = new Vector3(this.Sprites[i].cachedTransform.localPosition.x - this.m_rOutsideBound * (float)this.Sprites.Count, 0f, 0f);
+				this.Sprites[i].cachedTransform.localPosition = new Vector3(this.Sprites[i].cachedTransform.localPosition.x - this.m_rOutsideBound * this.Sprites.Count, 0f, 0f);
 			}
 		}
 	}

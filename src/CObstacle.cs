@@ -22,24 +22,23 @@ public class CObstacle : CBaseComponent
 	{
 		// Height tweens are rewound and heights set back to from, so a reused obstacle starts
 		// closed.
-		TweenHeight[] componentsInChildren = base.GetComponentsInChildren<TweenHeight>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		TweenHeight[] t_aTweeners = GetComponentsInChildren<TweenHeight>();
+		for (int i = 0; i < t_aTweeners.Length; i++)
 		{
-			TweenHeight tweenHeight = componentsInChildren[i];
-			tweenHeight.ResetToBeginning();
-			tweenHeight.cachedWidget.height = tweenHeight.from;
-			tweenHeight.enabled = true;
+			TweenHeight t_Tweener = t_aTweeners[i];
+			t_Tweener.ResetToBeginning();
+			t_Tweener.cachedWidget.height = t_Tweener.from;
+			t_Tweener.enabled = true;
 		}
-		Collider2D[] componentsInChildren2 = base.GetComponentsInChildren<Collider2D>();
-		for (int j = 0; j < componentsInChildren2.Length; j++)
+		Collider2D[] t_aColliders = GetComponentsInChildren<Collider2D>();
+		for (int j = 0; j < t_aColliders.Length; j++)
 		{
-			Collider2D collider2D = componentsInChildren2[j];
-			collider2D.enabled = true;
+			t_aColliders[j].enabled = true;
 		}
 		if (this.Tweener)
 		{
 			// The gap target scales with the screen. For example, 400 times 1.5 gives 600.
-			this.Tweener.to = Mathf.RoundToInt((float)this.ScoreZoneSize * CGameplayScreen.rWidthMultiplier);
+			this.Tweener.to = Mathf.RoundToInt(this.ScoreZoneSize * CGameplayScreen.rWidthMultiplier);
 			this.Tweener.PlayForward();
 		}
 		if (this.ScoreZone)

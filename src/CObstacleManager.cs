@@ -39,12 +39,12 @@ public class CObstacleManager : CBaseComponent
 		for (int i = 0; i < this.Obstacles.Count; i++)
 		{
 			// Weight is SpawnFrequency; Count 1 makes Results hold one draw per spawn.
-			this.m_ltObstacles.vAddEntry(new CLTValue<CObstacle>(this.Obstacles[i], (double)this.Obstacles[i].SpawnFrequency, false, false, true));
+			this.m_ltObstacles.vAddEntry(new CLTValue<CObstacle>(this.Obstacles[i], this.Obstacles[i].SpawnFrequency, false, false, true));
 		}
 		this.m_ltObstacles.Count = 1;
 		for (int j = 0; j < this.Pickups.Count; j++)
 		{
-			this.m_ltPickups.vAddEntry(new CLTValue<CPickupZone>(this.Pickups[j], (double)this.Pickups[j].SpawnFrequency, false, false, true));
+			this.m_ltPickups.vAddEntry(new CLTValue<CPickupZone>(this.Pickups[j], this.Pickups[j].SpawnFrequency, false, false, true));
 		}
 		this.m_ltPickups.Count = 1;
 	}
@@ -107,14 +107,14 @@ public class CObstacleManager : CBaseComponent
 	private void vSpawnObstacle()
 	{
 		// Spawned items leave the table until despawned, so one object is never active twice.
-		ILTObject iLTObject = this.m_ltObstacles.Results[0];
-		CObstacle value = (iLTObject as CLTValue<CObstacle>).Value;
-		value._transform.localPosition = new Vector3(this.SpawnX, 0f, 0f);
-		value._gameobject.name = "Obstacle " + CTools.EOLNumber;
-		value._gameobject.SetActive(true);
-		value.vReset();
-		this.m_ltObstacles.vRemoveEntry(iLTObject);
-		this.m_lstObstacles.Add(value);
+		ILTObject t_Entry = this.m_ltObstacles.Results[0];
+		CObstacle t_Obstacle = (t_Entry as CLTValue<CObstacle>).Value;
+		t_Obstacle._transform.localPosition = new Vector3(this.SpawnX, 0f, 0f);
+		t_Obstacle._gameobject.name = "Obstacle " + CTools.EOLNumber;
+		t_Obstacle._gameobject.SetActive(true);
+		t_Obstacle.vReset();
+		this.m_ltObstacles.vRemoveEntry(t_Entry);
+		this.m_lstObstacles.Add(t_Obstacle);
 	}
 
 	private void vDespawnObstacle(CObstacle p_Obstacle)
@@ -123,7 +123,7 @@ public class CObstacleManager : CBaseComponent
 		// Moved back to the spawn point while inactive and returned to the table with its weight.
 		p_Obstacle._transform.localPosition = new Vector3(this.SpawnX, 0f, 0f);
 		this.m_lstObstacles.Remove(p_Obstacle);
-		this.m_ltObstacles.vAddEntry(new CLTValue<CObstacle>(p_Obstacle, (double)p_Obstacle.SpawnFrequency, false, false, true));
+		this.m_ltObstacles.vAddEntry(new CLTValue<CObstacle>(p_Obstacle, p_Obstacle.SpawnFrequency, false, false, true));
 	}
 
 	public void vPickupDead(CPickupZone p_Pickup)
@@ -133,14 +133,14 @@ public class CObstacleManager : CBaseComponent
 
 	private void vSpawnPickup()
 	{
-		ILTObject iLTObject = this.m_ltPickups.Results[0];
-		CPickupZone value = (iLTObject as CLTValue<CPickupZone>).Value;
-		value._transform.localPosition = new Vector3(this.SpawnX, 0f, 0f);
-		value._gameobject.name = "Pickup " + CTools.EOLNumber;
-		value._gameobject.SetActive(true);
-		value.vReset();
-		this.m_ltPickups.vRemoveEntry(iLTObject);
-		this.m_lstPickups.Add(value);
+		ILTObject t_Entry = this.m_ltPickups.Results[0];
+		CPickupZone t_Pickup = (t_Entry as CLTValue<CPickupZone>).Value;
+		t_Pickup._transform.localPosition = new Vector3(this.SpawnX, 0f, 0f);
+		t_Pickup._gameobject.name = "Pickup " + CTools.EOLNumber;
+		t_Pickup._gameobject.SetActive(true);
+		t_Pickup.vReset();
+		this.m_ltPickups.vRemoveEntry(t_Entry);
+		this.m_lstPickups.Add(t_Pickup);
 	}
 
 	private void vDespawnPickup(CPickupZone p_Pickup)
@@ -148,6 +148,6 @@ public class CObstacleManager : CBaseComponent
 		p_Pickup._gameobject.SetActive(false);
 		p_Pickup._transform.localPosition = new Vector3(this.SpawnX, 0f, 0f);
 		this.m_lstPickups.Remove(p_Pickup);
-		this.m_ltPickups.vAddEntry(new CLTValue<CPickupZone>(p_Pickup, (double)p_Pickup.SpawnFrequency, false, false, true));
+		this.m_ltPickups.vAddEntry(new CLTValue<CPickupZone>(p_Pickup, p_Pickup.SpawnFrequency, false, false, true));
 	}
 }

@@ -25,11 +25,10 @@ public class CPickupZone : CScoreZone
 
 	public void vReset()
 	{
-		Collider2D[] componentsInChildren = base.GetComponentsInChildren<Collider2D>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		Collider2D[] t_aColliders = GetComponentsInChildren<Collider2D>();
+		for (int i = 0; i < t_aColliders.Length; i++)
 		{
-			Collider2D collider2D = componentsInChildren[i];
-			collider2D.enabled = true;
+			t_aColliders[i].enabled = true;
 		}
 		// Only y is randomized; x keeps the spawn position the manager set.
 		this._transform.localPosition = new Vector3(this._transform.localPosition.x, CRandomizer.rRandomInRange(this.MinY, this.MaxY), 0f);
