@@ -54,7 +54,7 @@ public class CGameplayScreen : CBaseComponent
     private bool m_fSpawnObstacles;
 
     private CLilDic m_Dictator;
-    public CLilDic[] Dictators = new CLilDic[5];
+    public CLilDic[] Dictators = new CLilDic[(int)EMissileType.Max];
 
     public float DistancePerSecond = 1f;
     public EMissileType MissileOverride = EMissileType.Nil;
@@ -87,7 +87,7 @@ public class CGameplayScreen : CBaseComponent
 
         // Picks the dictator whose index equals the missile enum value; a missile value outside
         // 0..4 leaves m_Dictator null, which vReset in Start then dereferences.
-        for(int i = 0; i < 5; i++)
+        for(int i = 0; i < (int)EMissileType.Max; i++)
         {
             if(i == (int)eMissile)
             {
@@ -305,13 +305,13 @@ public class CGameplayScreen : CBaseComponent
 
                 // Cognac and DoubleRainbow both set nInvulnerability, each hit then uses one
                 // charge; using one after the other overwrites the count rather than adding to it.
-                nInvulnerability = (int)CConsumableDataManager.msr_aConsumableDatas[0].rValue;
+                nInvulnerability = (int)CConsumableDataManager.msr_aConsumableDatas[(int)EConsumable.Cognac].rValue;
                 m_Dictator.vCognac(true);
                 break;
             case EConsumable.DoubleRainbow:
                 CGlobals.Profile.vUnlockAchievement(EAchievement.UseDoubleRainbow);
                 
-                nInvulnerability = (int)CConsumableDataManager.msr_aConsumableDatas[2].rValue;
+                nInvulnerability = (int)CConsumableDataManager.msr_aConsumableDatas[(int)EConsumable.DoubleRainbow].rValue;
                 DoubleRainbowTweener.PlayForward();
                 break;
             case EConsumable.BasketBall:
@@ -320,7 +320,7 @@ public class CGameplayScreen : CBaseComponent
                 rWidthMultiplier = 1.25f;
                 // The basket-ball data entry's rValue is a duration in seconds, counted down in
                 // Update.
-                rWidthTimer = CConsumableDataManager.msr_aConsumableDatas[1].rValue;
+                rWidthTimer = CConsumableDataManager.msr_aConsumableDatas[(int)EConsumable.BasketBall].rValue;
 
                 m_Dictator.vBasketBall(true);
                 break;

@@ -9,13 +9,13 @@ public class CHUDControl : CBaseComponent
 	#region C. Inspector vars.
 	// IAP
     public UILabel			ConsumableCoinsLabel;
-	public UILabel[]		ConsumableCounts = new UILabel[3];
-	public UILabel[]		ConsumableCosts = new UILabel[3];
-	public UIButton[]		ConsumableButtons = new UIButton[3];
-	public UIButton[]		ConsumableBuyButtons = new UIButton[3];
-	public UISprite[]		ConsumableSprites = new UISprite[3];
-	public string[]			ConsumableEnableSprites = new string[3];
-	public string[]			ConsumableDisableSprites = new string[3];
+	public UILabel[]		ConsumableCounts = new UILabel[(int)EConsumable.Max];
+	public UILabel[]		ConsumableCosts = new UILabel[(int)EConsumable.Max];
+	public UIButton[]		ConsumableButtons = new UIButton[(int)EConsumable.Max];
+	public UIButton[]		ConsumableBuyButtons = new UIButton[(int)EConsumable.Max];
+	public UISprite[]		ConsumableSprites = new UISprite[(int)EConsumable.Max];
+	public string[]			ConsumableEnableSprites = new string[(int)EConsumable.Max];
+	public string[]			ConsumableDisableSprites = new string[(int)EConsumable.Max];
 	// Instructions
 	public GameObject		InstructionsRoot;
 	public TweenAlpha		InstructionsTweener;
@@ -305,7 +305,7 @@ public class CHUDControl : CBaseComponent
         EConsumable eConsumableJustUsed = EConsumable.Nil;
         // The counter starts at Nil and steps once per slot, including the matching one, so slot i
         // yields Nil + i + 1. With no match it ends at Nil + 3.
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < (int)EConsumable.Max; ++i)
         {
             eConsumableJustUsed += 1;
             if (pButton == ConsumableButtons[i])
@@ -339,7 +339,7 @@ public class CHUDControl : CBaseComponent
         UIButton pButton = UIButton.current;
         EConsumable eConsumable = EConsumable.Nil;
         // Same slot-to-enum stepping as in vUseConsumableTapped.
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < (int)EConsumable.Max; ++i)
         {
             eConsumable += 1;
             if (pButton == ConsumableBuyButtons[i])
@@ -709,7 +709,7 @@ public class CHUDControl : CBaseComponent
 	private void vUpdateConsumables()
     {
         ConsumableCoinsLabel.text = CGlobals.Profile.unCoins.ToString();
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < (int)EConsumable.Max; ++i)
         {
             // Enable button if user has it OR can afford it
             int nCount = CGlobals.Profile.unConsumableCount((EConsumable)i);

@@ -31,7 +31,7 @@ public class CShop : CBaseComponent
 
     public AudioClip PurchaseSFX;
     public ParticleSystem[] PurchaseVFX = new ParticleSystem[3];
-    public UIToggle[] PaneToggles = new UIToggle[3];
+    public UIToggle[] PaneToggles = new UIToggle[(int)EShopPane.Max];
 
     private List<CShopItemMissile> m_lstMissiles = new List<CShopItemMissile>();
     private List<CShopItemConsumable> m_lstConsumables = new List<CShopItemConsumable>();
@@ -121,7 +121,7 @@ public class CShop : CBaseComponent
     void vSetupMissiles()
     {
         // Setup Grid
-        for (Int32 i = 0; i < 5; i++)
+        for (Int32 i = 0; i < (int)EMissileType.Max; i++)
         {
             // Assumes the missile data table has at least five entries. Hidden missiles are
             // skipped, so m_lstMissiles can hold fewer than five items.
@@ -142,7 +142,7 @@ public class CShop : CBaseComponent
     void vSetupConsumables()
     {
         // Setup Grid
-        for (Int32 i = 0; i < 3; i++)
+        for (Int32 i = 0; i < (int)EConsumable.Max; i++)
         {
             GameObject newConsumable = (GameObject)NGUITools.AddChild(ConsumableGrid.gameObject, ConsumablePrefab._gameobject);
             CShopItemConsumable shopConsumableComponent = newConsumable.GetComponent<CShopItemConsumable>();
