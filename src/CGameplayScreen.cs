@@ -64,7 +64,7 @@ public class CGameplayScreen : CBaseComponent
     void Awake()
     {
         Instance = this;
-        GameObject AdRootInstance = (GameObject)GameObject.Instantiate(AdRoot);
+        GameObject.Instantiate(AdRoot);
         GameObject UIRootInstance = (GameObject)GameObject.Instantiate(UIRoot);
         HUD = UIRootInstance.GetComponent<CHUDControl>();
 
@@ -120,7 +120,7 @@ public class CGameplayScreen : CBaseComponent
             // finished, whichever is longer.
             if(!_audio.isPlaying && !LaunchingAnimation.isPlaying)
             {
-                LaunchingAnimation.GetComponent<UI2DSprite>().sprite2D = (Sprite)null;
+                LaunchingAnimation.GetComponent<UI2DSprite>().sprite2D = null;
                 vChangeState(EState.Gameplay);
             }
         }
@@ -213,7 +213,7 @@ public class CGameplayScreen : CBaseComponent
         CGlobals.InterimData.unScore += p_unScore;
         // Coins are score times the run multiplier, kept as a float. Example: 3 points at
         // multiplier 1.5 add 4.5 coins.
-        CGlobals.InterimData.rMoneyEarned += p_unScore * 1f * CGlobals.InterimData.rMultiplier;
+        CGlobals.InterimData.rMoneyEarned += p_unScore * CGlobals.InterimData.rMultiplier;
         NGUITools.PlaySound(ScoreSFX);
     }
 
@@ -291,10 +291,9 @@ public class CGameplayScreen : CBaseComponent
         }
 
 		m_dictAnalytics["Powerup ID"] = p_eConsumable.ToString();
-		string strRootOrigin = "menu_game";
 		Dictionary<string, string> dictAnalyticsParam = new Dictionary<string, string>();
 		dictAnalyticsParam.Add("Item ID", p_eConsumable.ToString());        
-		FlurryCombo.vLogEvent(strRootOrigin + "_useitem", dictAnalyticsParam);
+		FlurryCombo.vLogEvent("menu_game_useitem", dictAnalyticsParam);
 
         switch(p_eConsumable)
         {

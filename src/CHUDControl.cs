@@ -621,9 +621,7 @@ public class CHUDControl : CBaseComponent
 	            }
 	            });
 	        }
-	        // Convert.ToInt64 on a float rounds to the nearest value, with halves going to even.
-	        // So 12.5 posts as 12 and 13.5 as 14.
-	        vSubmitToLeaderboard((uint)Convert.ToInt64(CGlobals.InterimData.unScore), ELeaderboard.HighScore);
+	        vSubmitToLeaderboard((uint)CGlobals.InterimData.unScore, ELeaderboard.HighScore);
 			break;
 		case CGameplayScreen.EGameMode.Unicorn:
 	        if (CGlobals.InterimData.unScore > CGlobals.Profile.unHighScoreUnicorn)
@@ -631,7 +629,7 @@ public class CHUDControl : CBaseComponent
 	            CGlobals.Profile.unHighScoreUnicorn = CGlobals.InterimData.unScore;
 	        }
             CGlobals.Profile.vUnlockAchievement(EAchievement.UnicornRider);
-	        vSubmitToLeaderboard((uint)Convert.ToInt64(CGlobals.InterimData.unScore), ELeaderboard.HighScoreUnicorn);
+	        vSubmitToLeaderboard((uint)CGlobals.InterimData.unScore, ELeaderboard.HighScoreUnicorn);
 			break;
 		}
 
@@ -689,6 +687,8 @@ public class CHUDControl : CBaseComponent
 		switch (CGlobals.InterimData.eGameMode)
 		{
 		case CGameplayScreen.EGameMode.Classic:
+	        // Convert.ToInt64 on a float rounds to the nearest value, with halves going to even.
+	        // So 12.5 posts as 12 and 13.5 as 14.
 	        vSubmitToLeaderboard((uint)Convert.ToInt64(CGlobals.InterimData.rDistance), ELeaderboard.HighDistance);
 			break;
 		case CGameplayScreen.EGameMode.Unicorn:

@@ -66,7 +66,7 @@ public class CMainMenuScreen : CBaseComponent
 	private void OnDestroy()
 	{
 		// UniRate is kept across scenes, so the handler subscribed in Start is taken off here.
-		UniRate.Instance.OnUserAttemptToRate -= new UniRate.OnUserAttemptToRateDelegate(this.vUserRated);
+		UniRate.Instance.OnUserAttemptToRate -= this.vUserRated;
 	}
 
 	private void Update()
@@ -109,7 +109,7 @@ public class CMainMenuScreen : CBaseComponent
 		// Shop contents are refreshed before opening; vOpen is passed as the callback so the menu
 		// fades back in when the shop closes.
 		CShop.Instance.vRefreshAll();
-		CShop.vOpenShop(CShop.EShopPane.Max, new Callback(this.vOpen));
+		CShop.vOpenShop(CShop.EShopPane.Max, this.vOpen);
 		this.vClose();
 		FlurryCombo.vLogEvent("menu_main_shop");
 	}
@@ -117,7 +117,7 @@ public class CMainMenuScreen : CBaseComponent
 	public void vOnFacebookPressed()
 	{
 		FlurryCombo.vLogEvent("menu_main_community");
-		base.StartCoroutine(this.coOpenFacebook());
+		StartCoroutine(this.coOpenFacebook());
 	}
 
 	public void vOnTwitterPressed()
@@ -203,7 +203,7 @@ public class CMainMenuScreen : CBaseComponent
 	{
 		this.RateButton.gameObject.SetActive(!UniRate.Instance.ratedThisVersion);
 		// Subscribed once per Start; OnDestroy removes it.
-		UniRate.Instance.OnUserAttemptToRate += new UniRate.OnUserAttemptToRateDelegate(this.vUserRated);
+		UniRate.Instance.OnUserAttemptToRate += this.vUserRated;
 	}
 
 	private void vBackPressed()
@@ -230,7 +230,7 @@ public class CMainMenuScreen : CBaseComponent
 						Application.Quit();
 					}
 				});
-				global::NGUITools.PlaySound(this.BackButtonSFX);
+				NGUITools.PlaySound(this.BackButtonSFX);
 			}
 			else
 			{
@@ -257,6 +257,5 @@ public class CMainMenuScreen : CBaseComponent
 		{
 			Application.OpenURL("http://www.facebook.com/examplegamepage");
 		}
-		yield break;
 	}
 }

@@ -128,7 +128,7 @@ public class CShop : CBaseComponent
             if (CMissileDataManager.msr_aMissileDatas[i].fShowInShop == false)
                 continue;
 
-            GameObject newMissile = (GameObject)NGUITools.AddChild(MissileGrid.gameObject, MissilePrefab._gameobject);
+            GameObject newMissile = NGUITools.AddChild(MissileGrid.gameObject, MissilePrefab._gameobject);
             CShopItemMissile shopMissileComponent = newMissile.GetComponent<CShopItemMissile>();
             shopMissileComponent.vInitialize((EMissileType)i);
 
@@ -144,7 +144,7 @@ public class CShop : CBaseComponent
         // Setup Grid
         for (Int32 i = 0; i < (int)EConsumable.Max; i++)
         {
-            GameObject newConsumable = (GameObject)NGUITools.AddChild(ConsumableGrid.gameObject, ConsumablePrefab._gameobject);
+            GameObject newConsumable = NGUITools.AddChild(ConsumableGrid.gameObject, ConsumablePrefab._gameobject);
             CShopItemConsumable shopConsumableComponent = newConsumable.GetComponent<CShopItemConsumable>();
             shopConsumableComponent.vInitialize((EConsumable)i);
 
@@ -159,7 +159,7 @@ public class CShop : CBaseComponent
         // Setup Grid
         for (Int32 i = 0; i < 9; i++)
         {
-            GameObject newIAP = (GameObject)NGUITools.AddChild(IapGrid.gameObject, IapPrefab._gameobject);
+            GameObject newIAP = NGUITools.AddChild(IapGrid.gameObject, IapPrefab._gameobject);
             CShopItemIAP shopIAPComponent = newIAP.GetComponent<CShopItemIAP>();
             shopIAPComponent.vInitialize((EIAPType)i);
 
