@@ -216,12 +216,12 @@ public class CHUDControl : CBaseComponent
 		{
 			Debug.Log("EVERYPLAY -> Stop Recording, Edit Meta Data, and Share");
 	        Everyplay.StopRecording();
-			Dictionary<string, object> data = new Dictionary<string, object> ();
-			data.Add("Distance", CGlobals.InterimData.rDistance);
-			data.Add("Score", CGlobals.InterimData.unScore);
-			data.Add("Coins", CGlobals.InterimData.rMoneyEarned);
-			data.Add("Multiplier", CGlobals.InterimData.rMultiplier);
-			Everyplay.SetMetadata(data);
+			Dictionary<string, object> dictMetadata = new Dictionary<string, object> ();
+			dictMetadata.Add("Distance", CGlobals.InterimData.rDistance);
+			dictMetadata.Add("Score", CGlobals.InterimData.unScore);
+			dictMetadata.Add("Coins", CGlobals.InterimData.rMoneyEarned);
+			dictMetadata.Add("Multiplier", CGlobals.InterimData.rMultiplier);
+			Everyplay.SetMetadata(dictMetadata);
 			Everyplay.ShowSharingModal();
 	    }
 	}
@@ -369,8 +369,8 @@ public class CHUDControl : CBaseComponent
         ResultsRoot.GetComponent<UIWidget>().bottomAnchor.target = BannerAdWidget.transform;
         
         // Results FX
-        GameObject p = GameObject.FindWithTag("ResultsFX");
-        ResultsCoinVFX = p.GetComponent<ParticleSystem>();
+        GameObject pResultsFX = GameObject.FindWithTag("ResultsFX");
+        ResultsCoinVFX = pResultsFX.GetComponent<ParticleSystem>();
 
         if (!CGlobals.Profile.fRemoveAds)
         {
@@ -527,8 +527,8 @@ public class CHUDControl : CBaseComponent
         {
             // The counter defaults to 20, so the first eligible run prompts. After that, every
             // 21st eligible run prompts: the reset to 0 is followed by 20 increments.
-            int c = PlayerPrefs.GetInt("promptcount", 20);
-            if (c >= 20)
+            int nPromptCount = PlayerPrefs.GetInt("promptcount", 20);
+            if (nPromptCount >= 20)
             {
                 // Open the alert dialog
                 m_shopPopup = CPopupOne.Open("Never Have Trouble Again!",
@@ -550,7 +550,7 @@ public class CHUDControl : CBaseComponent
             }
             else
             {
-                PlayerPrefs.SetInt("promptcount", c + 1);
+                PlayerPrefs.SetInt("promptcount", nPromptCount + 1);
             }
         }
 		

@@ -89,13 +89,13 @@ public class CPopupFacebook : CPopup
 	//====================================================================================================
 	// vInitialize() is used to handle initializing the popup.
 	//====================================================================================================
-	public void vInitialize( string p_strTweet )
+	public void vInitialize( string p_strPost )
 	{
 		// Always cancellable, with no callback at the base level.
 		vInitialize( null, null, true, null );
 
-		m_fSettings = string.IsNullOrEmpty( p_strTweet );
-		m_strPost = p_strTweet;
+		m_fSettings = string.IsNullOrEmpty( p_strPost );
+		m_strPost = p_strPost;
 
 		// Without a session a post request falls back to the settings view so the user can log in
 		// first.

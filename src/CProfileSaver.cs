@@ -38,11 +38,11 @@ public abstract class CProfileSaver
 		}
 		
 		// The file is read in one call; a stream longer than int.MaxValue bytes would fail here.
-		byte[ ] p_aData = new byte[ k_FileStream.Length ];
-		k_FileStream.Read( p_aData, 0, p_aData.Length );
+		byte[ ] k_aData = new byte[ k_FileStream.Length ];
+		k_FileStream.Read( k_aData, 0, k_aData.Length );
 		k_FileStream.Close( );
 		
-		CByteStreamReader k_Stream = new CByteStreamReader( p_aData );
+		CByteStreamReader k_Stream = new CByteStreamReader( k_aData );
 		// A corrupt or truncated file is handled like an unreadable one.
 		try
 		{

@@ -26,10 +26,10 @@ public class CRandomizer
 		ms_Random = new System.Random( p_nSeed );
 	}
 
-	public static int nRollD( int t_nDie )
+	public static int nRollD( int p_nDie )
 	{
-		// Upper bound of Next is exclusive, so the +1 gives 1..t_nDie inclusive.
-		return Engine.Next( 1, t_nDie + 1 );
+		// Upper bound of Next is exclusive, so the +1 gives 1..p_nDie inclusive.
+		return Engine.Next( 1, p_nDie + 1 );
 	}
 
 	/// <summary>

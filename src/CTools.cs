@@ -267,11 +267,11 @@ public abstract class CTools
     /// </summary>
     /// <typeparam name="T">the type of the objects within the list</typeparam>
     /// <param name="p_lstList">the list to sort</param>
-    public static void vSort<T>(ref List<T> p_lstList, int t_nMin, int t_nMax)
+    public static void vSort<T>(ref List<T> p_lstList, int p_nMin, int p_nMax)
         where T : IComparable
     {
         // An empty range, such as 0..-1 for an empty list, has nothing to sort.
-        if(t_nMin > t_nMax)
+        if(p_nMin > p_nMax)
         {
             return;
         }
@@ -279,9 +279,9 @@ public abstract class CTools
         // Quicksort with a middle pivot. min + (max - min) / 2 cannot overflow the way (min + max)
         // / 2 can. For min 2 and max 7 the pivot is 4. The sort is not stable, so equal elements
         // may change order.
-        int pivot = t_nMin + (t_nMax - t_nMin) / 2;
-        int i = t_nMin;
-        int j = t_nMax;
+        int pivot = p_nMin + (p_nMax - p_nMin) / 2;
+        int i = p_nMin;
+        int j = p_nMax;
         T t = p_lstList[ pivot ];
         
         while(i <= j)
@@ -310,14 +310,14 @@ public abstract class CTools
 
         // Recurses only into ranges of two or more elements: the left part [min, j] and the right
         // part [i, max].
-        if(t_nMin < j)
+        if(p_nMin < j)
         {
-            vSort( ref p_lstList, t_nMin, j );
+            vSort( ref p_lstList, p_nMin, j );
         }
 
-        if(i < t_nMax)
+        if(i < p_nMax)
         {
-            vSort( ref p_lstList, i, t_nMax );
+            vSort( ref p_lstList, i, p_nMax );
         }
     }
 
@@ -339,20 +339,20 @@ public abstract class CTools
     /// sorts a list of doubles recursively, in ascending order
     /// </summary>
     /// <param name="p_lstList">the list to sort</param>
-    /// <param name="t_nMin">the lowest index in the range</param>
-    /// <param name="t_nMax">the highest index in the range</param>
-    public static void vSort(ref List<double> p_lstList, int t_nMin, int t_nMax)
+    /// <param name="p_nMin">the lowest index in the range</param>
+    /// <param name="p_nMax">the highest index in the range</param>
+    public static void vSort(ref List<double> p_lstList, int p_nMin, int p_nMax)
     {
-        if(t_nMin > t_nMax)
+        if(p_nMin > p_nMax)
         {
             return;
         }
 
         // Same partitioning as the generic vSort, but compares the doubles with < and > instead of
         // CompareTo.
-        int pivot = t_nMin + (t_nMax - t_nMin) / 2;
-        int i = t_nMin;
-        int j = t_nMax;
+        int pivot = p_nMin + (p_nMax - p_nMin) / 2;
+        int i = p_nMin;
+        int j = p_nMax;
         double t = p_lstList[ pivot ];
 
         while(i <= j)
@@ -377,14 +377,14 @@ public abstract class CTools
             }
         }
 
-        if(t_nMin < j)
+        if(p_nMin < j)
         {
-            vSort( ref p_lstList, t_nMin, j );
+            vSort( ref p_lstList, p_nMin, j );
         }
 
-        if(i < t_nMax)
+        if(i < p_nMax)
         {
-            vSort( ref p_lstList, i, t_nMax );
+            vSort( ref p_lstList, i, p_nMax );
         }
     }
 
@@ -412,23 +412,23 @@ public abstract class CTools
     /// <typeparam name="T">the type of the object in the list to unsort</typeparam>
     /// <param name="p_lstList">the list to unsort</param>
     /// <param name="p_unShuffles">the number of times the list should be shuffled</param>
-    public static void vUnsort<T>(ref List<T> p_lstList, int t_nMin, int t_nMax, uint p_unShuffles = 50)
+    public static void vUnsort<T>(ref List<T> p_lstList, int p_nMin, int p_nMax, uint p_unShuffles = 50)
     {
         // A one-element or empty range has nothing to swap.
-        if(t_nMin >= t_nMax)
+        if(p_nMin >= p_nMax)
         {
             return;
         }
 
         for(uint i = 0; i < p_unShuffles; i++)
         {
-            int t_randA = CRandomizer.nRandomInRange( t_nMin, t_nMax );
+            int t_randA = CRandomizer.nRandomInRange( p_nMin, p_nMax );
             int t_randB = 0;
             // Draws again until the second index differs, so every round swaps two different
             // positions.
             do
             {
-                t_randB = CRandomizer.nRandomInRange( t_nMin, t_nMax );
+                t_randB = CRandomizer.nRandomInRange( p_nMin, p_nMax );
             } while( t_randB == t_randA );
 
             T info = p_lstList[ t_randA ];
@@ -441,9 +441,9 @@ public abstract class CTools
     /// returns a value scaled within the specified range
     /// </summary>
     /// <param name="p_rValue">the value [0, 1] to scale</param>
-    /// <param name="p_fMin">the minimum value of the range</param>
-    /// <param name="p_fMax">the maximum value of the range</param>
-    /// <returns>the value within the range, scaled from [0, 1] to [p_fMin, p_fMax]</returns>
+    /// <param name="p_rMin">the minimum value of the range</param>
+    /// <param name="p_rMax">the maximum value of the range</param>
+    /// <returns>the value within the range, scaled from [0, 1] to [p_rMin, p_rMax]</returns>
     public static float rValueInRange(float p_rValue, float p_rMin, float p_rMax)
     {
         // Input outside [0, 1] is clamped first. With range [10, 20], 0.5 gives 15 and 1.5 gives
@@ -586,9 +586,9 @@ public abstract class CTools
     }
 
     /// <summary>
-    /// closespines the ratio of the sprite, & sets the keepAspectRatio properly
+    /// clamps the ratio of the sprite, & sets the keepAspectRatio properly
     /// </summary>
-    /// <param name="p_Sprite">the sprite to closespine</param>
+    /// <param name="p_Sprite">the sprite to clamp</param>
     public static void vClampSpriteRatio(UISprite p_Sprite)
     {
         if(p_Sprite == null)
