@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// This class stores all of the game's global NON Player System.Data such as player actions, achievements, and the client-side server copy
+/// This class stores all of the game's global NON Player data such as player actions, achievements, and the client-side server copy
 /// </summary>
 public class CGlobals : CSingletonComponent<CGlobals>
 {
