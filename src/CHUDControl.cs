@@ -822,7 +822,7 @@ public class CHUDControl : CBaseComponent
         // Send it up
         if (PlayGameServices.isSignedIn() && !string.IsNullOrEmpty(CLeaderboardDataManager.msr_aLeaderboardDatas[(int)p_eLeaderboard].strKey))
         {
-            PlayGameServices.submitScore(CLeaderboardDataManager.msr_aLeaderboardDatas[(int)p_eLeaderboard].strKey, (long)p_unScore);
+            PlayGameServices.submitScore(CLeaderboardDataManager.msr_aLeaderboardDatas[(int)p_eLeaderboard].strKey, p_unScore);
         }
     }
     
